@@ -1,0 +1,13 @@
+namespace CDRViewer.Model
+{
+    /// <summary>
+    /// No behaviour yet, since ReadFile is empty.
+    /// </summary>
+    class Manager
+    {
+        public void ReadFile()
+        {
+            
+        }
+    }
+}
