@@ -46,7 +46,7 @@ namespace CDRViewer
                         Thread.Sleep(5000); // Sleep 5 seconds.
                         SplashObj.Close(); // close the splashscreen
 
-                        Application.Run(new MainForm());
+                        RunMainForm();
                     }
                 }
                 else if (args.Length == 0 || args[0].Equals("true"))
@@ -74,7 +74,7 @@ namespace CDRViewer
                         Thread.Sleep(5000); // Sleep 5 seconds.
                         SplashObj.Close(); // close the splashscreen
 
-                        Application.Run(new MainForm());
+                        RunMainForm();
                     }
                 }
             }
@@ -82,6 +82,16 @@ namespace CDRViewer
             {
             }
             
+        }
+
+        /// <summary>
+        /// Runs the main form. It is kept out of Main so that a failure to load the form's types
+        /// (its preview host needs WPF) is thrown inside Main's try, not when Main is compiled.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void RunMainForm()
+        {
+            Application.Run(new MainForm());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

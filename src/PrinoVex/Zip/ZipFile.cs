@@ -56,7 +56,7 @@ namespace PrinoVex.Zip
             {
                 if (entry.Header != null)
                 {
-                    if (entry.Header.CompressedSize == entry.Header.UncompressedSize)
+                    if (entry.Header.CompressedSize <= entry.Header.UncompressedSize)
                     {
                         return entry.FileData;
                     }
