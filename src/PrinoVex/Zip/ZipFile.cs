@@ -85,8 +85,11 @@ namespace PrinoVex.Zip
                             buffsize = availableSize;
                         }
 
-                        uncompress(UncompressedData, ref uncompresssize,
-                                       entry.FileData, buffsize);
+                        if (uncompress(UncompressedData, ref uncompresssize,
+                                       entry.FileData, buffsize) != 0)
+                        {
+                            return null;
+                        }
 
                         return UncompressedData;
                     }
@@ -109,7 +112,7 @@ namespace PrinoVex.Zip
             
             try
             {
-                zipFile = new FileStream(this.FileName, FileMode.Open);
+                zipFile = new FileStream(this.FileName, FileMode.Open, FileAccess.Read);
                 readLocalHeaderFiles(zipFile, zipFileReader);
                 if ( zipFile.Position < zipFile.Length)
                 {
@@ -123,6 +126,10 @@ namespace PrinoVex.Zip
                         FileCorrupt();
 
                         skipCorruptPortion(zipFile, zipFileReader,ref filePosition, ref firstByte);
+                    }
+                    else if (firstByte == ZIP_CONSTANT.ZIP_CENTRAL_HEADER)
+                    {
+                        zipFile.Seek(-4, SeekOrigin.Current);
                     }
 
 
@@ -185,6 +192,7 @@ namespace PrinoVex.Zip
                     fileEntry = new ZipFileEntry();
                     fileEntry.CentralHeader = header;
                     initZipFileName(fileEntry, fileEntry.CentralHeader.FileNameLength, zipFileReader);
+                    zipFile.Seek(header.ExtraFieldLength + header.FileCommentLength, SeekOrigin.Current);
                     header.FileName = fileEntry.FileName;
                     fileEntry.CentralHeader.FileName = fileEntry.FileName;
                     fileEntry.CompressRatio = ((float)(1.0 - ((
@@ -297,7 +305,6 @@ namespace PrinoVex.Zip
 
 
             // Second pass to read files from head to tail.
-            CorruptFiles = 0;
             arrayToCorrupt = new ArrayList();
             if (CorruptFiles > 0)
             {
@@ -521,7 +528,7 @@ namespace PrinoVex.Zip
                                     fileEntry.FileData = new byte[previewBytes.Count];
                                     fileEntry.FileData = previewBytes.ToArray();
                                 }
-                                File.WriteAllBytes("C:\\tmpfile", fileEntry.FileData);
+                                File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "tmpfile"), fileEntry.FileData);
                             }
                         }
                         catch (System.Exception)
@@ -598,9 +605,11 @@ namespace PrinoVex.Zip
                 {
                     byte[] uncompressedData = new byte[zipEntry.Header.UncompressedSize];
                     byte[] compressedData = zipFileReader.ReadBytes(zipEntry.Header.CompressedSize);
-                    uncompress(uncompressedData, ref zipEntry.Header.UncompressedSize, compressedData, compressedData.Length);
-                    zipEntry.FileData = new byte[zipEntry.Header.UncompressedSize];
-                    zipEntry.FileData = uncompressedData;
+                    if (uncompress(uncompressedData, ref zipEntry.Header.UncompressedSize, compressedData, compressedData.Length) == 0)
+                    {
+                        zipEntry.FileData = new byte[zipEntry.Header.UncompressedSize];
+                        zipEntry.FileData = uncompressedData;
+                    }
                 }
                 else
                 {
@@ -659,18 +668,23 @@ namespace PrinoVex.Zip
 
             try
             {
-                zipFile         = new FileStream(FileName, FileMode.Open);
+                zipFile         = new FileStream(FileName, FileMode.Open, FileAccess.Read);
                 zipWriter       = new BinaryWriter(new FileStream( destFileName, FileMode.Create));
                 
                 fileEntry       = readLocalHeaderFilesAndWrite( zipFile, zipFileReader, zipWriter);
                 readAndWriteCentralHeader (zipWriter, fileEntry);
-                              
-                zipWriter.BaseStream.Close();
-                zipFile.Close();
             }
             catch( Exception e)
             {
                 throw e;
+            }
+            finally
+            {
+                if ( zipWriter != null)
+                    zipWriter.BaseStream.Close();
+
+                if ( zipFile != null)
+                    zipFile.Close();
             }
         }
 
@@ -689,13 +703,13 @@ namespace PrinoVex.Zip
             zipWriter.Write(fileEntry.Header.CompressedSize);
             zipWriter.Write(fileEntry.Header.UncompressedSize);
             zipWriter.Write(fileEntry.Header.FileNameLength);
-            zipWriter.Write(fileEntry.Header.ExtraFieldLength);
-            zipWriter.Write(fileEntry.Header.ExtraFieldLength);
+            zipWriter.Write((short)0);
+            zipWriter.Write((short)0);
+            zipWriter.Write((short)0);
+            zipWriter.Write((short)0);
             zipWriter.Write(0);
             zipWriter.Write(0);
-            zipWriter.Write(0);
-            zipWriter.Write(0);
-            zipWriter.Write(fileEntry.FileName);
+            zipWriter.Write(Encoding.UTF8.GetBytes(fileEntry.FileName));
         }
 
         private ZipFileEntry readLocalHeaderFilesAndWrite(  FileStream zipFile, BinaryReader zipFileReader,  BinaryWriter zipWriter) 
@@ -717,7 +731,7 @@ namespace PrinoVex.Zip
                 fileEntry       =   new ZipFileEntry();
                 initZipLocalHeaderAndWrite( fileEntry, zipFileReader, zipWriter, out CompressSize, out filenamelength);
                 initZipFileNameAndWrite( fileEntry, filenamelength, zipFileReader, zipWriter);
-                initZipDataAndWrite( fileEntry, zipFileReader, zipWriter, CompressSize);
+                initZipDataAndWrite( fileEntry, zipFileReader, zipWriter, CompressSize + fileEntry.Header.ExtraFieldLength);
                 return fileEntry;
             }
 
@@ -763,7 +777,7 @@ namespace PrinoVex.Zip
                 
 
                 int totbytes = 0;
-                int buffer = 1048576;
+                int buffer = Math.Min(1048576, compressSize);
 
 
                 while (totbytes < compressSize)
