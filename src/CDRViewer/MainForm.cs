@@ -513,7 +513,8 @@ namespace CDRViewer
                     string p_Path = null;
                     // m_SetImage stays true until the first row click. Until then the start-up
                     // guide image is shown, and after that an empty folder shows the no-preview
-                    // image instead.
+                    // image instead. The previewed file is no longer shown, so its row previews again.
+                    CommonMessageClass.SelectedImagePath = null;
                     if (m_SetImage == true)
                     {
                         p_Path = Application.StartupPath + "\\Images\\3-step-xps-viewer.png";
@@ -924,7 +925,7 @@ namespace CDRViewer
             try
             {
                 if (CommonMessageClass.SelectedImagePath != null)
-                    if (CommonMessageClass.SelectedImagePath.Equals(this.SysCdrDataGridView.Rows[p_RowIndex].Cells[3].Value.ToString()))
+                    if (CommonMessageClass.SelectedImagePath.Equals(this.SysCdrDataGridView.Rows[p_RowIndex].Cells[4].Value.ToString()))
                     {
                         return;
                     } 
@@ -1332,6 +1333,7 @@ namespace CDRViewer
         {
             Form1 obj_form1 = new Form1();
             obj_form1.ShowDialog();
+            obj_form1.Dispose();
         }
 
         private void pnl_Folderview_Resize(object sender, EventArgs e)
@@ -1348,12 +1350,14 @@ namespace CDRViewer
         {
             Form1 obj_form1 = new Form1();
             obj_form1.ShowDialog();
+            obj_form1.Dispose();
         }
 
         private void toolStripMenuItem2_Click(object sender, EventArgs e)
         {
             Form1 obj_form1 = new Form1();
             obj_form1.ShowDialog();
+            obj_form1.Dispose();
         }
         #endregion
 

@@ -15,7 +15,7 @@ namespace CDRViewer
         [STAThread, MethodImpl(MethodImplOptions.NoInlining)]
         static void Main(string[] args)
         {
-            // Any exception during startup ends the program without a message.
+            // Any exception during startup ends the program; it is logged.
             try
             {
                 Application.EnableVisualStyles();
@@ -78,8 +78,9 @@ namespace CDRViewer
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CommonMessageClass.ObjLogger.LogError("Program", "Main()", ex);
             }
             
         }

@@ -11,6 +11,9 @@ namespace CDRViewer.Controls
     /// </summary>  
     public partial class XPSViewer : UserControl
     {
+        private XpsDocument m_XpsDoc;
+        private string m_FilePath;
+
         public XPSViewer()
         {
             InitializeComponent();
@@ -21,19 +24,38 @@ namespace CDRViewer.Controls
             PreviewXPS(p_FilePath);
         }
         /// <summary>
-        /// Any failure to open or read the document is swallowed, which leaves the viewer empty.
-        /// The XpsDocument is never closed here.
+        /// A failure to open or read the document is logged and leaves the viewer empty. The
+        /// XpsDocument stays open while the viewer is shown: it is closed when the viewer is
+        /// unloaded and opened again if it is loaded again.
         /// </summary>
         public void PreviewXPS(string p_FilePath)
         {
             try
             {
-                XpsDocument _XpsDoc = new XpsDocument(p_FilePath, System.IO.FileAccess.Read);
-                XPSDocumentViewer.Document = _XpsDoc.GetFixedDocumentSequence();
+                m_FilePath = p_FilePath;
+                m_XpsDoc = new XpsDocument(p_FilePath, System.IO.FileAccess.Read);
+                XPSDocumentViewer.Document = m_XpsDoc.GetFixedDocumentSequence();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CDRViewer.Classes.CommonMessageClass.ObjLogger.LogError("XPSViewer", "PreviewXPS()", ex);
             }
         }    
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (m_XpsDoc == null && m_FilePath != null)
+                PreviewXPS(m_FilePath);
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (m_XpsDoc != null)
+            {
+                XPSDocumentViewer.Document = null;
+                m_XpsDoc.Close();
+                m_XpsDoc = null;
+            }
+        }
     }
 }

@@ -288,7 +288,7 @@ namespace CDRViewer.Presenter
             {
                 for (int j = 0; j < w; j++)
                 {
-                    toReturn.SetPixel(j, h - i - 1, Color.FromArgb(buf[whereInDecoding + 3], buf[whereInDecoding], buf[whereInDecoding + 1], buf[whereInDecoding + 2]));
+                    toReturn.SetPixel(j, h - i - 1, Color.FromArgb(buf[whereInDecoding + 3], buf[whereInDecoding + 2], buf[whereInDecoding + 1], buf[whereInDecoding]));
                     whereInDecoding += 4;
                 }
             }
@@ -535,9 +535,8 @@ namespace CDRViewer.Presenter
             }
             catch (Exception ex)
             {
-                // Matches on the exception message text, so it depends on the runtime's message
-                // language.
-                if (ex.Message=="Arithmetic operation resulted in an overflow.")
+                // An overflow shows the start-up guide image instead.
+                if (ex is OverflowException)
                 {
                     Controls.PreviewNotAvailable l_PreviewNotAvailble = new Controls.PreviewNotAvailable(System.Windows.Forms.Application.StartupPath + "\\Images\\3-step-xps-viewer.png");
                     m_ObjMainForm.elementHost1.Child = l_PreviewNotAvailble;
