@@ -513,7 +513,8 @@ namespace CDRViewer
                     string p_Path = null;
                     // m_SetImage stays true until the first row click. Until then the start-up
                     // guide image is shown, and after that an empty folder shows the no-preview
-                    // image instead. The previewed file is no longer shown, so its row previews again.
+                    // image instead. The previewed file is no longer shown, so its row previews
+                    // again.
                     CommonMessageClass.SelectedImagePath = null;
                     if (m_SetImage == true)
                     {
