@@ -53,7 +53,7 @@ namespace PrinoVex.Zip
 
     public static class global
     {
-        public static bool DataFlag = false;
+        public static bool PreviewScanned = false;
 
     }
 

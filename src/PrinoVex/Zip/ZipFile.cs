@@ -108,7 +108,7 @@ namespace PrinoVex.Zip
             
             ArrayList centralHeaderArr = null;
 
-            global.DataFlag = false;
+            global.PreviewScanned = false;
             
             try
             {
@@ -119,7 +119,7 @@ namespace PrinoVex.Zip
                     zipFileReader = new BinaryReader(zipFile);
                     int firstByte = zipFileReader.ReadInt32();
 
-                    if (firstByte != ZIP_CONSTANT.ZIP_CENTRAL_HEADER && global.DataFlag == false)
+                    if (firstByte != ZIP_CONSTANT.ZIP_CENTRAL_HEADER && global.PreviewScanned == false)
                     {
 
                         if (FileCorrupt != null)
@@ -261,7 +261,7 @@ namespace PrinoVex.Zip
                 try
                 {
                     fileEntry = readZipFileEntry(zipFile, zipFileReader);
-                    if (fileEntry != null && global.DataFlag==false)
+                    if (fileEntry != null && global.PreviewScanned==false)
                     {
                         FileEntries.Add(fileEntry.FileName, fileEntry);
                     }
@@ -388,18 +388,16 @@ namespace PrinoVex.Zip
                // Read actual dataes at the corrected location.
 
                 zipFile.Seek(0, SeekOrigin.Begin);
-                ZipFileEntry fileEntry1 = null;
-
                 foreach (CorruptZip corruptZip in arrayToCorrupt)
                 {
                     if (corruptZip.OrgSize == corruptZip.RealSize)
                     {
                         zipFile.Seek(corruptZip.RealOffset, SeekOrigin.Begin);
-                        fileEntry1 = readZipFileEntry(zipFile, corruptZip.Crc, corruptZip.OrgSize, corruptZip.UnCompressedSize);
+                        fileEntry = readZipFileEntry(zipFile, corruptZip.Crc, corruptZip.OrgSize, corruptZip.UnCompressedSize);
 
 
-                        if (fileEntry1 != null)
-                        FileEntries[corruptZip.FileName] = fileEntry1;
+                        if (fileEntry != null)
+                        FileEntries[corruptZip.FileName] = fileEntry;
 
                     }
                 }
@@ -410,9 +408,7 @@ namespace PrinoVex.Zip
 
         private ZipCentralHeader readCentralHeader(FileStream zipFile, BinaryReader zipFileReader)
         {
-            int signature = 0;
-
-            signature = zipFileReader.ReadInt32();
+            int signature = zipFileReader.ReadInt32();
             if (signature == ZIP_CONSTANT.ZIP_CENTRAL_HEADER)
             {
                 ZipCentralHeader centralHeader = new ZipCentralHeader();
@@ -488,7 +484,7 @@ namespace PrinoVex.Zip
             // No header at the current position: scan the whole file for the preview entry.
             BinaryReader scanReader = null;
             zipFile.Position = 0;
-            global.DataFlag = true;
+            global.PreviewScanned = true;
             fileEntry = new ZipFileEntry();
             scanReader = new BinaryReader(zipFile);
             uint marker = scanReader.ReadUInt32();
@@ -525,7 +521,6 @@ namespace PrinoVex.Zip
                                     {
                                         previewBytes.RemoveAt(0);
                                     }
-                                    fileEntry.FileData = new byte[previewBytes.Count];
                                     fileEntry.FileData = previewBytes.ToArray();
                                 }
                                 File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "tmpfile"), fileEntry.FileData);
@@ -595,8 +590,7 @@ namespace PrinoVex.Zip
             // Skip the extra field.
             if (zipEntry.Header.ExtraFieldLength > 0)
             {
-                byte[] extraField = new byte[zipEntry.Header.ExtraFieldLength];
-                extraField = zipFileReader.ReadBytes(zipEntry.Header.ExtraFieldLength);
+                zipFileReader.ReadBytes(zipEntry.Header.ExtraFieldLength);
             }
 
             try
@@ -607,13 +601,11 @@ namespace PrinoVex.Zip
                     byte[] compressedData = zipFileReader.ReadBytes(zipEntry.Header.CompressedSize);
                     if (uncompress(uncompressedData, ref zipEntry.Header.UncompressedSize, compressedData, compressedData.Length) == 0)
                     {
-                        zipEntry.FileData = new byte[zipEntry.Header.UncompressedSize];
                         zipEntry.FileData = uncompressedData;
                     }
                 }
                 else
                 {
-                    zipEntry.FileData = new byte[zipEntry.Header.CompressedSize];
                     zipEntry.FileData = zipFileReader.ReadBytes(zipEntry.Header.CompressedSize);
                 }
             }
@@ -626,9 +618,7 @@ namespace PrinoVex.Zip
 
         private void initZipFileName(ZipFileEntry zipEntry, int fileLength, BinaryReader zipFileReader)
         {
-            byte[] fileName = new byte[fileLength];
-
-            fileName = zipFileReader.ReadBytes(fileLength);
+            byte[] fileName = zipFileReader.ReadBytes(fileLength);
             zipEntry.FileName = Encoding.UTF8.GetString(fileName);
         }
 
@@ -782,8 +772,7 @@ namespace PrinoVex.Zip
 
                 while (totbytes < compressSize)
                 {
-                    byte[] cdata = new byte[buffer];
-                    cdata = zipFileReader.ReadBytes(buffer);
+                    byte[] cdata = zipFileReader.ReadBytes(buffer);
                     zipWriter.Write(cdata);
                     totbytes += buffer;
 
@@ -804,9 +793,7 @@ namespace PrinoVex.Zip
         private void initZipFileNameAndWrite(   ZipFileEntry zipEntry, int fileLength, BinaryReader zipFileReader,  BinaryWriter zipWriter)
         {
 
-            byte[] fileName = new byte[(int)zipEntry.Header.FileNameLength];
-            
-            fileName    =       zipFileReader.ReadBytes(zipEntry.Header.FileNameLength);            
+            byte[] fileName = zipFileReader.ReadBytes(zipEntry.Header.FileNameLength);
             zipEntry.FileName =             Encoding.UTF8.GetString(fileName);
             zipWriter.Write(fileName);
         }
