@@ -20,18 +20,10 @@ namespace CDRViewer
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                int cnt2 = args.Count();
                 // On major version 5, the application runs in this process without requesting
                 // administrator rights.
-                if (cnt2 == 0 && IsWinXP())
+                if (args.Count() == 0 && IsWinXP())
                 {
-                    ProcessStartInfo info = new ProcessStartInfo();
-                    info.WindowStyle = ProcessWindowStyle.Normal;
-                    info.FileName = Application.ExecutablePath;
-                    info.CreateNoWindow = false;
-                    info.UseShellExecute = true;
-                    info.Verb = "runas";
-
                     if (CheckIfAppRunning())
                     {
                         AnotherInstance objAnother = new AnotherInstance();
@@ -151,7 +143,7 @@ namespace CDRViewer
                 try
                 {
                     string AppTitleForMessageBox = CDRViewer.Classes.CommonMessageClass.CompanyName + " " + CDRViewer.Classes.CommonMessageClass.ProductName;
-                    SysUtil.ShowAlert(CDRViewer.Classes.CommonMessageClass.CompanyName + " " + CDRViewer.Classes.CommonMessageClass.ProductName, "Another instance of application is already running.", Choice.ok, IconType.warning);
+                    SysUtil.ShowAlert(AppTitleForMessageBox, "Another instance of application is already running.", Choice.ok, IconType.warning);
                 }
                 catch (Exception ex)
                 {
