@@ -152,7 +152,7 @@ namespace CDRViewer
             this.LNPfolderView.Size = new System.Drawing.Size(242, 593);
             this.LNPfolderView.TabIndex = 3;
             this.LNPfolderView.AfterCheck += new LogicNP.FolderViewControl.AfterCheckHandler(this.LNPfolderView_AfterCheck);
-            this.LNPfolderView.AfterSelect += new LogicNP.FolderViewControl.AfterSelectHandler(this.objviewe_AfterSelect);
+            this.LNPfolderView.AfterSelect += new LogicNP.FolderViewControl.AfterSelectHandler(this.LNPfolderView_AfterSelect);
             this.LNPfolderView.BeforeExpand += new LogicNP.FolderViewControl.BeforeExpandHandler(this.LNPfolderView_BeforeExpand);
             this.LNPfolderView.Click += new System.EventHandler(this.LNPfolderView_Click);
             this.LNPfolderView.MouseClick += new System.Windows.Forms.MouseEventHandler(this.LNPfolderView_MouseClick);

@@ -34,13 +34,6 @@ namespace CDRViewer
             this.m_SrcFilesDT = new DataTable();
             this.m_ObjProcessing = new Processing();
 
-            ProcessStartInfo proc = new ProcessStartInfo();
-            proc.WindowStyle = ProcessWindowStyle.Normal;
-            proc.FileName = Application.ExecutablePath;
-            proc.CreateNoWindow = false;
-            proc.UseShellExecute = true;
-            proc.Verb = "runas";
-
             // InitializeComponent must run before LoadForm, because LoadForm configures the
             // designer-created grid, labels and element host.
             InitializeComponent();
@@ -357,7 +350,7 @@ namespace CDRViewer
         /// disbaled the refresh action
         /// </summary>
         /// <param name="sender"></param>
-        private void f_ObjNPFolderView_KeyDown(object sender, KeyEventArgs e)
+        private void LNPfolderView_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {
@@ -398,7 +391,7 @@ namespace CDRViewer
                 }
 
                 // Every key press rewrites this flag, so only a press of F5 on its own leaves it
-                // set. objviewe_AfterSelect checks it so the folder is not read again on a
+                // set. LNPfolderView_AfterSelect checks it so the folder is not read again on a
                 // refresh.
                 if (keyData == Keys.F5)
                 {
@@ -466,11 +459,11 @@ namespace CDRViewer
         }
 
         /// <summary>
-        /// objviewe after selection
+        /// LNPfolderView after selection
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void objviewe_AfterSelect(object sender, LogicNP.FolderViewControl.FolderViewEventArgs e)
+        private void LNPfolderView_AfterSelect(object sender, LogicNP.FolderViewControl.FolderViewEventArgs e)
         {
             try
             {
@@ -874,7 +867,7 @@ namespace CDRViewer
                                         ProductVersion = "v3.0.0.0",
                                         ProductWebSite = CommonMessageClass.ProductURL,
                                         CompanyName = CommonMessageClass.CompanyName,
-                                        Year = CommonMessageClass.YEAR.ToString(),
+                                        Year = CommonMessageClass.YEAR,
                                     });
             }
             catch (Exception ex)
@@ -893,7 +886,6 @@ namespace CDRViewer
         {
             try
             {
-                int index = e.RowIndex;
                 // Header clicks arrive with row index -1 and are ignored.
                 if (e.RowIndex < 0)
                     return;
