@@ -154,7 +154,7 @@ namespace CDRViewer.Presenter
         /// Not subscribed in the constructor. It expects e.Result to be a byte array rather than a
         /// file path.
         /// </summary>
-        private void m_BgWorker_RunWorkerCompleted111(object sender, RunWorkerCompletedEventArgs e)
+        private void m_BgWorker_RunWorkerCompletedWithBytes(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
@@ -214,9 +214,8 @@ namespace CDRViewer.Presenter
                 m_PreviewBGWorker.ReportProgress(0);   
                 Classes.CommonMessageClass.SelectedImagePath = (string)e.Argument;
                 l_objStream = new MemoryStream();
-                // The stream was just created and is empty, so Length is 0 and the file written
-                // below has zero bytes.
-                l_finalBytes = new byte[l_objStream.Length];
+                // The stream was just created and is empty, so the file written below has zero
+                // bytes.
                 l_finalBytes = l_objStream.ToArray();
 
                 // If TempFolderPath is null, the path becomes "\<guid>.png", rooted at the current
@@ -237,12 +236,6 @@ namespace CDRViewer.Presenter
                     // If the MemoryStream was never created, Close throws here. The surrounding
                     // empty catch swallows that.
                     GC.Collect();
-                    try
-                    {
-                    }
-                    catch (Exception)
-                    {
-                    }
                     try
                     {
                         l_objStream.Close();
@@ -431,7 +424,7 @@ namespace CDRViewer.Presenter
                 l_CR_Time = l_objFileInfo.CreationTime;
 
                 DataRow l_objDr = m_ObjMainForm.m_SrcFilesDT.NewRow();
-                l_objDr[0] = (Bitmap)(CDRViewer.Properties.Resources.xpsicon);
+                l_objDr[0] = CDRViewer.Properties.Resources.xpsicon;
                 l_objDr[1] = Path.GetFileName(l_Path);
                 l_objDr[2] = l_FileSize;
                 l_objDr[3] = l_CR_Time;
